@@ -1,0 +1,20 @@
+using UnityEngine;
+using System;
+using System.Runtime.CompilerServices;
+
+[Serializable]
+public class PlayerCrashDetector : MonoBehaviour
+{
+	/// <summary>
+	/// This fires on any trigger, with no check of the other collider. Every entry starts a new
+	/// crash coroutine.
+	/// </summary>
+	public virtual void OnTriggerEnter()
+	{
+		StartCoroutine(((GamePlayerController)transform.root.GetComponent(typeof(GamePlayerController))).PlayerCrash());
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -97,8 +97,8 @@ public class ConsoleButtonAction : MonoBehaviour
   }
 
   /// <summary>
-  /// Runs only when released over the button, and Unity calls it after OnMouseUp, so the shadow
-  /// frame chosen there reflects the lock state from before this click.
+  /// Runs only when released over the button, and Unity calls it before OnMouseUp, so the shadow
+  /// frame chosen there reflects the lock state after this click.
   /// </summary>
   public void OnMouseUpAsButton() {
      if ( isButtonPushed ) {

@@ -106,8 +106,8 @@ public void OnMouseDown()
 public void OnMouseUp()
 { if ( isPanelPushed ) {
 	isPanelPushed = false;
-      // isPanelOpen is still false here on the opening click, because OnMouseUpAsButton runs only
-      // after OnMouseUp; the open branch is taken only on a later release.
+      // isPanelOpen is already true here on the opening click, because OnMouseUpAsButton runs
+      // before OnMouseUp; a release away from the panel takes the closed branch.
       if ( isPanelOpen ) {
 	      
          itsAudioSource.PlayOneShot( itsOpenSound, itsSoundVolume );

@@ -92,8 +92,8 @@ public void OnMouseDown()
 public void OnMouseUp()
 { if ( isPanelPushed ) {
 	  isPanelPushed = false;
-     // isPanelOpen is set by OnMouseUpAsButton, which Unity calls after this method, so this
-     // branch reacts to the state from before this click.
+     // isPanelOpen is set by OnMouseUpAsButton, which Unity calls before this method, so this
+     // branch reacts to the state after this click.
      if ( isPanelOpen ) {
 	   itsAudioSource.PlayOneShot( itsOpenSound, itsSoundVolume );
 	   itsPlane.SetUV( new Rect( 0.5232375f, 0.0234375f,

@@ -1,0 +1,29 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Plays action lines on the example's scene, as a user would.</summary>
+public static class Play
+{
+	/// <summary>A new scene with no saved preferences.</summary>
+	public static void Fresh()
+	{
+		File.Delete("PlayerPrefs.txt");
+		Scene.Build();
+	}
+
+	/// <summary>Plays the lines and returns the screen after the last one.</summary>
+	public static string Lines(params string[] lines)
+	{
+		string screen = null;
+		foreach (string line in lines) screen = Scene.Act(line) ?? screen;
+		return screen;
+	}
+
+	public static T Get<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
+
+	public static T[] All<T>() where T : Component => ((T[])Object.FindObjectsOfType(typeof(T))).ToArray();
+}

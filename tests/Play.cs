@@ -23,6 +23,16 @@ public static class Play
 		return screen;
 	}
 
+	/// <summary>Waits half a second at a time until the screen shows the text; null when it never does.</summary>
+	public static string Until(string text, float seconds)
+	{
+		for (float t = 0; t < seconds; t += 0.5f) {
+			string screen = Scene.Act("wait 0.5");
+			if (screen.Contains(text)) return screen;
+		}
+		return null;
+	}
+
 	public static T Get<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
 
 	public static T[] All<T>() where T : Component => ((T[])Object.FindObjectsOfType(typeof(T))).ToArray();

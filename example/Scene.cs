@@ -272,6 +272,8 @@ public static class Scene
 			case "gui":
 				EngineHost.ClickGui(Number(w[1]), Number(w[2]));
 				EngineHost.Frame();
+				// One more frame, so that the screen shows what the click changed.
+				EngineHost.Frame();
 				break;
 			case "screen":
 				EngineHost.SetScreen((int)Number(w[1]), (int)Number(w[2]));

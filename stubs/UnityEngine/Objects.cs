@@ -27,11 +27,10 @@ namespace UnityEngine
 		public override int GetHashCode() => base.GetHashCode();
 		public override string ToString() => name;
 
-		/// <summary>Takes effect at the end of the frame, children with it.</summary>
+		/// <summary>Destroys a game object at the end of the frame, children with it.</summary>
 		public static void Destroy(Object theObject)
 		{
-			if (theObject is Component c) theObject = c.gameObject;
-			if (theObject) EngineHost.itsDestroyQueue.Add((GameObject)theObject);
+			if (theObject is GameObject o && o) EngineHost.itsDestroyQueue.Add(o);
 		}
 
 		/// <summary>Copies the whole hierarchy, active, and wakes its behaviours before returning.</summary>

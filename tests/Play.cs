@@ -1,5 +1,4 @@
 using System.IO;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -35,5 +34,5 @@ public static class Play
 
 	public static T Get<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
 
-	public static T[] All<T>() where T : Component => ((T[])Object.FindObjectsOfType(typeof(T))).ToArray();
+	public static T[] All<T>() where T : Component => (T[])Object.FindObjectsOfType(typeof(T));
 }

@@ -248,6 +248,9 @@ public static class Scene
 			case "drag":
 				GameObject target = GameObject.Find(w[1]);
 				if (!target) return "no object " + w[1] + "\n";
+				// The console's face hides what lies behind it from the console camera in front of it.
+				Vector3 behind = target.transform.position - GameObject.Find("GameConsole").transform.position;
+				if (Vector3.Dot(behind, Camera.main.transform.forward) > 0) return "out of reach " + w[1] + "\n";
 				EngineHost.Press(target);
 				EngineHost.Frame();
 				Vector3 from = Input.mousePosition;

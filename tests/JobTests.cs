@@ -45,7 +45,8 @@ public class JobTests
 	public void MusicPlayerComesForwardPlaysCountsAndFadesOut()
 	{
 		Play.Fresh();
-		Play.Lines("wait 2", "key 3 6", "wait 1");
+		Assert.Equal("out of reach BgmButton\n", Play.Lines("wait 2", "click BgmButton"));
+		Assert.Contains("Welcome", Play.Lines("wait 1", "key 3 6", "wait 1", "keyup 3 6"));
 		Assert.Equal(0, GameObject.Find("BgmButton").transform.localPosition.z);
 		string screen = Play.Lines("click BgmButton", "wait 3");
 		Assert.DoesNotContain("Welcome", screen);

@@ -52,7 +52,7 @@ public class EnemyBoxerMotor : MonoBehaviour
 		float theCycle = Mathf.Repeat((Time.time - itsStartTime) * 7f / 4f + 0.5f, 1f) * 4f;
 		// From 0 to 1 the offset falls from itsHeadStroke to 0. From 1 to 3 it rises back over
 		// twice that time.
-		float theOffset = ((!(3f <= theCycle)) ? (itsHeadStroke * ((1f <= theCycle) ? ((theCycle - 1f) / 2f) : (1f - theCycle))) : 1f);
+		float theOffset = ((!(3f <= theCycle)) ? (itsHeadStroke * ((1f <= theCycle) ? ((theCycle - 1f) / 2f) : (1f - theCycle))) : itsHeadStroke);
 		float theHeadZ = itsHeadHome - theOffset;
 		if ((bool)(Object)itsHeadTransform)
 		{

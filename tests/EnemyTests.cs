@@ -127,6 +127,19 @@ public class EnemyTests
 		Assert.Contains("得点：30", Display());
 	}
 
+	[Fact]
+	public void TheBoxerHeadHoldsAtItsFullStrokeToTheEndOfTheCycle()
+	{
+		Play.Fresh();
+		Play.Lines("wait 0.1");
+		GameObject boxer = Spawn("itsEnemyBoxer", -5);
+		boxer.GetComponent<EnemyBoxerMotor>().itsHeadStroke = 0.5f;
+		Transform head = boxer.transform.Find("EnemyBoxerHead");
+		float home = head.localPosition.z;
+		Play.Lines("wait 0.2");
+		Assert.Equal(home - 0.5f, head.localPosition.z, 3);
+	}
+
 	[Theory]
 	[InlineData("itsEnemyDisc", 60)]
 	[InlineData("itsEnemyLid", 80)]

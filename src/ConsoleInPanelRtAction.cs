@@ -18,7 +18,7 @@ public class ConsoleInPanelRtAction : MonoBehaviour
   private Camera itsMainCamera;
   
   /** Duration until panel automatically close */
-  public float itsHoldTime;//==== __PARAMQTER__
+  public float itsHoldTime;//==== __PARAMETER__
 
   public AudioClip itsPushSound;
   public AudioClip itsOpenSound;

@@ -41,13 +41,13 @@ public class EnemyMother : MonoBehaviour {
 	}
 
 	public virtual void Start () {
-		Transform theShaftTranfsorm;
-		theShaftTranfsorm = transform.Find("ShaftAnchor");
+		Transform theShaftTransform;
+		theShaftTransform = transform.Find("ShaftAnchor");
 		itsAnchorsTransform = new Transform[ 4 ];
-		itsAnchorsTransform[ 0 ] = theShaftTranfsorm.Find("ShaftAnchorE");
-		itsAnchorsTransform[ 1 ] = theShaftTranfsorm.Find("ShaftAnchorS");
-		itsAnchorsTransform[ 2 ] = theShaftTranfsorm.Find("ShaftAnchorW");
-		itsAnchorsTransform[ 3 ] = theShaftTranfsorm.Find("ShaftAnchorN");
+		itsAnchorsTransform[ 0 ] = theShaftTransform.Find("ShaftAnchorE");
+		itsAnchorsTransform[ 1 ] = theShaftTransform.Find("ShaftAnchorS");
+		itsAnchorsTransform[ 2 ] = theShaftTransform.Find("ShaftAnchorW");
+		itsAnchorsTransform[ 3 ] = theShaftTransform.Find("ShaftAnchorN");
 	}
 
 	/// <summary>

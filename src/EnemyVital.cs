@@ -24,7 +24,7 @@ public class EnemyVital : MonoBehaviour {
 	static public float itsColliderHeight = 0.12f;
 
 	private float itsDamage;
-	private bool isDestroied;
+	private bool isDestroyed;
 
 	public virtual void Awake() {
 		CapsuleCollider theCpslCollider;
@@ -33,7 +33,7 @@ public class EnemyVital : MonoBehaviour {
 		theCpslCollider.radius = itsColliderRadius;
 		theCpslCollider.height = itsColliderHeight;
 		itsDamage = 0;
-		isDestroied = false;
+		isDestroyed = false;
 	}
 
 	public virtual void Start() {
@@ -43,7 +43,7 @@ public class EnemyVital : MonoBehaviour {
 	public virtual void HitDamage( float theDamage ) {
 		// A hit on a vital that is already destroyed goes only to the display and does no more
 		// damage.
-		if( isDestroied ) {
+		if( isDestroyed ) {
 			itsPlayerDisplay.EnemyInfo( 0, 1 );
 			return;
 		}
@@ -57,7 +57,7 @@ public class EnemyVital : MonoBehaviour {
 			theEnemyAction.VitalWound();
 			Instantiate( itsExplosion, transform.position, Quaternion.identity );
 			Destroy( gameObject );
-			isDestroied = true;
+			isDestroyed = true;
 		}
 	}
 

@@ -7,7 +7,7 @@ public class EnemyWiperMotor : MonoBehaviour {
 	private Transform itsTransform;
 	private Transform itsBaseTransform;
 	private Transform itsHeadTransform;
-	private float itsHadDistance;
+	private float itsHeadDistance;
 	private float itsStartTime;
 
 	private float itsPhaseOffset;
@@ -23,7 +23,7 @@ public class EnemyWiperMotor : MonoBehaviour {
 	{
 		itsBaseTransform = itsTransform.Find( "EnemyWiperBase" );
 		itsHeadTransform = itsTransform.Find( "EnemyWiperHead" );
-		itsHadDistance = itsHeadTransform.localPosition.magnitude;
+		itsHeadDistance = itsHeadTransform.localPosition.magnitude;
 		itsStartTime = Time.time;
 
 		// A start at 0.25 or 0.75 of the cycle makes the first swing go one way or the other.
@@ -59,7 +59,7 @@ public class EnemyWiperMotor : MonoBehaviour {
 			theRadianAngle = theAngle * Mathf.Deg2Rad;
 			// Keeps the head at its starting distance from the pivot on the local xz plane, facing
 			// along the swing.
-			itsHeadTransform.localPosition = new Vector3( Mathf.Sin( theRadianAngle ), 0, Mathf.Cos( theRadianAngle ) ) * itsHadDistance;
+			itsHeadTransform.localPosition = new Vector3( Mathf.Sin( theRadianAngle ), 0, Mathf.Cos( theRadianAngle ) ) * itsHeadDistance;
 			var theRot = itsHeadTransform.localEulerAngles;
 			theRot.y = theAngle;
 			itsHeadTransform.localEulerAngles = theRot;

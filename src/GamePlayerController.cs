@@ -9,7 +9,7 @@ public class GamePlayerController : MonoBehaviour
 {
 	private GameWorldController	itsHost;
 	private Transform			itsTurret;
-	private Transform			itsCameraTransfotm;
+	private Transform			itsCameraTransform;
 	private Camera				itsCamera;
 	private Transform[]			itsGunTransform = new Transform[4];
 	private ParticleEmitter[]	itsGun = new ParticleEmitter[4];
@@ -38,8 +38,8 @@ public class GamePlayerController : MonoBehaviour
 	public IEnumerator Start()
 	{
 		itsTurret = transform.Find("PlayerTurret");
-		itsCameraTransfotm = itsTurret.Find("PlayerCamera");
-		itsCamera = itsCameraTransfotm.GetComponent<Camera>();
+		itsCameraTransform = itsTurret.Find("PlayerCamera");
+		itsCamera = itsCameraTransform.GetComponent<Camera>();
 		itsGunTransform[0] = itsTurret.Find("PlayerGun0");
 		itsGunTransform[1] = itsTurret.Find("PlayerGun1");
 		itsGunTransform[2] = itsTurret.Find("PlayerGun2");
@@ -93,9 +93,9 @@ public class GamePlayerController : MonoBehaviour
 			// The aim point lies on the plane y = -10.5. It stays within 5 units of the centre
 			// because the rotate values are kept within -1..1 and the range is 5.
 			itsTurret.LookAt(new Vector3(itsRotateH * itsRotateRange, -10.5f, itsRotateV * itsRotateRange), Vector3.forward);
-			Vector3 theCameraPosition = itsCameraTransfotm.localPosition;
+			Vector3 theCameraPosition = itsCameraTransform.localPosition;
 			theCameraPosition.z = Mathf.Sin(Time.time * 30) * 0.01f;
-			itsCameraTransfotm.localPosition = theCameraPosition;
+			itsCameraTransform.localPosition = theCameraPosition;
 		} else if(itsPhase == 3){
 			// The range shrinks from 5 to 0 over 2 s, which pulls the aim back to the centre.
 			itsRotateRange = Mathf.Max(itsRotateRange - 2.5f * Time.deltaTime, 0);
@@ -161,7 +161,7 @@ public class GamePlayerController : MonoBehaviour
 	private IEnumerator GunSequence(int theGunIndex)
 	{
 		RaycastHit	theHitinfo;
-		float		theTargrtAngle;
+		float		theTargetAngle;
 		Vector3		theGunAngles;
 
 
@@ -173,22 +173,22 @@ public class GamePlayerController : MonoBehaviour
 			// Each gun is angled so its line crosses the aim ray at the hit distance, using a 0.49
 			// offset. At 10 units, atan(0.049) gives about 2.8 degrees. Guns 0 and 2 turn about y
 			// and guns 1 and 3 about x, with opposite signs.
-			theTargrtAngle = Mathf.Atan(0.49f / itsTargetDistance) * Mathf.Rad2Deg;
+			theTargetAngle = Mathf.Atan(0.49f / itsTargetDistance) * Mathf.Rad2Deg;
 			switch(theGunIndex){
 			case 0: theGunAngles = itsGunTransform[0].localEulerAngles;
-					theGunAngles.y = -theTargrtAngle;
+					theGunAngles.y = -theTargetAngle;
 					itsGunTransform[0].localEulerAngles = theGunAngles;
 					break;
 			case 1:	theGunAngles = itsGunTransform[1].localEulerAngles;
-					theGunAngles.x = -theTargrtAngle;
+					theGunAngles.x = -theTargetAngle;
 					itsGunTransform[1].localEulerAngles = theGunAngles;
 					break;
 			case 2:	theGunAngles = itsGunTransform[2].localEulerAngles;
-					theGunAngles.y = theTargrtAngle;
+					theGunAngles.y = theTargetAngle;
 					itsGunTransform[2].localEulerAngles = theGunAngles;
 					break;
 			case 3:	theGunAngles = itsGunTransform[3].localEulerAngles;
-					theGunAngles.x = theTargrtAngle;
+					theGunAngles.x = theTargetAngle;
 					itsGunTransform[3].localEulerAngles = theGunAngles;
 					break;
 			default:break;

@@ -34,7 +34,7 @@ public class HelpButtonAction : MonoBehaviour
 
 	private bool itsHelpFlag;
 
-	private bool itsDislayFlag;
+	private bool itsDisplayFlag;
 
 	private int itsPageBound;
 
@@ -44,7 +44,7 @@ public class HelpButtonAction : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		itsDislayFlag = false;
+		itsDisplayFlag = false;
 		// At least one help text is needed, because OnGUI always reads the current page.
 		itsPageBound = itsHelpText.Length;
 		itsPageIndex = 0;
@@ -65,13 +65,13 @@ public class HelpButtonAction : MonoBehaviour
 				yield return new WaitForSeconds(0.1f);
 			}
 			yield return new WaitForSeconds(0.3f);
-			itsDislayFlag = true;
+			itsDisplayFlag = true;
 			yield return new WaitForSeconds(0.5f);
 			while (itsHelpFlag)
 			{
 				yield return new WaitForSeconds(0.1f);
 			}
-			itsDislayFlag = false;
+			itsDisplayFlag = false;
 			yield return new WaitForSeconds(0.3f);
 			itsConsoleController.ButtonCommand(1);
 		}
@@ -79,7 +79,7 @@ public class HelpButtonAction : MonoBehaviour
 
 	public virtual void OnGUI()
 	{
-		if (itsDislayFlag)
+		if (itsDisplayFlag)
 		{
 			useGUILayout = false;
 			GUI.matrix = itsGuiMatrix;

@@ -208,19 +208,19 @@ public class EnemyMother : MonoBehaviour {
 		Transform theTransform;
 		theTransform = Instantiate( theEnemy ).transform;
 
-		Vector3 theDepthRot;
-		theDepthRot = theTransform.position;
+		Vector3 thePosition;
+		thePosition = theTransform.position;
 		// Depth runs down the anchor's negative local y; the offset moves across the wall along
 		// local x.
-		theDepthRot.y = -theDepth;
-		theDepthRot.x = theOffset;
+		thePosition.y = -theDepth;
+		thePosition.x = theOffset;
 
 		Vector3 theFacingRot;
 		theFacingRot = theTransform.eulerAngles;
 
 		theTransform.parent = itsAnchorsTransform[ theWallIndex ];
 
-		theTransform.localPosition = theDepthRot;
+		theTransform.localPosition = thePosition;
 		theTransform.localEulerAngles = theFacingRot;
 	}
 

@@ -15,14 +15,12 @@ public class EnemyUpoleMotor : MonoBehaviour {
 
 		// Mirrors the vital across local x and flips its z tilt to match, so it sits on the other
 		// side.
-		var x = (- theTransform.localPosition.x);
-		var theRot = theTransform.localPosition;
-		theRot.x = x;
-		theTransform.localPosition = theRot;
+		var thePosition = theTransform.localPosition;
+		thePosition.x = - thePosition.x;
+		theTransform.localPosition = thePosition;
 
-		var y = 360 - theTransform.localEulerAngles.z;
-		var theRo = theTransform.localEulerAngles;
-		theRo.z = y;
-		theTransform.localEulerAngles = theRo;
+		var theAngles = theTransform.localEulerAngles;
+		theAngles.z = 360 - theAngles.z;
+		theTransform.localEulerAngles = theAngles;
 	}
 }

@@ -60,9 +60,9 @@ public class EnemyWiperMotor : MonoBehaviour {
 			// Keeps the head at its starting distance from the pivot on the local xz plane, facing
 			// along the swing.
 			itsHeadTransform.localPosition = new Vector3( Mathf.Sin( theRadianAngle ), 0, Mathf.Cos( theRadianAngle ) ) * itsHeadDistance;
-			var theRot = itsHeadTransform.localEulerAngles;
-			theRot.y = theAngle;
-			itsHeadTransform.localEulerAngles = theRot;
+			var theAngles = itsHeadTransform.localEulerAngles;
+			theAngles.y = theAngle;
+			itsHeadTransform.localEulerAngles = theAngles;
 		}
 	}
 }

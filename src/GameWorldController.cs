@@ -60,7 +60,7 @@ public class GameWorldController : MonoBehaviour
 
 	public virtual IEnumerator Start()
 	{
-		int theGameLevel = default(int);
+		int theGameLevel;
 		if (!itsGamePlayer)
 		{
 			itsGamePlayer = GameObject.Find("GamePlayer");
@@ -109,18 +109,18 @@ public class GameWorldController : MonoBehaviour
 
 	public virtual void Update()
 	{
-		int x = default(int);
+		int theBeatCount;
 		// Beats are forwarded only once the BGM player exists, which happens in phase 2.
 		if (!itsBgmPlayerInstance)
 		{
 			return;
 		}
-		x = itsBgmPlayerScript.GetBeatCount();
+		theBeatCount = itsBgmPlayerScript.GetBeatCount();
 		// Forwarding happens only when the beat count changes, so each beat reaches both
 		// controllers once. A first beat count equal to the initial 0 is not forwarded.
-		if (x != itsBeatCount)
+		if (theBeatCount != itsBeatCount)
 		{
-			itsBeatCount = x;
+			itsBeatCount = theBeatCount;
 			itsLoopCount = itsBgmPlayerScript.GetLoopCount();
 			itsGamePlayerController.GameHeltz(itsLoopCount, itsBeatCount);
 			itsGameShaftController.GameHeltz(itsLoopCount, itsBeatCount);

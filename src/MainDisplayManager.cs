@@ -106,7 +106,7 @@ public class MainDisplayManager : MonoBehaviour
 
 	public virtual void SetResult(int theLevel, float theDepth, int thePoint, int theBonus, bool theClearFlag)
 	{
-		int x = default(int);
+		int theIndex;
 		itsLastDepth = theDepth;
 		itsLastPoint = thePoint;
 		itsLastClear = theClearFlag;
@@ -125,18 +125,18 @@ public class MainDisplayManager : MonoBehaviour
 		// A score whose shown part is 0 is never ranked.
 		if (9 < itsLastScore)
 		{
-			x = 6;
-			while (0 <= x)
+			theIndex = 6;
+			while (0 <= theIndex)
 			{
 				// This insertion bubbles upward from the bottom. A score equal to an existing one
 				// stays below it. Index 7 means no record was set, and only then are the saved
 				// prefs left untouched.
-				if (itsRecord[x] < itsLastScore)
+				if (itsRecord[theIndex] < itsLastScore)
 				{
-					itsRecord[x + 1] = itsRecord[x];
-					itsRecord[x] = itsLastScore;
-					itsLastRecordIndex = x;
-					x--;
+					itsRecord[theIndex + 1] = itsRecord[theIndex];
+					itsRecord[theIndex] = itsLastScore;
+					itsLastRecordIndex = theIndex;
+					theIndex--;
 				}
 				else
 				{
@@ -161,7 +161,7 @@ public class MainDisplayManager : MonoBehaviour
 
 	private void MakeRecordText()
 	{
-		int x = default(int);
+		int theIndex;
 		// With no positive top record, the texts keep their earlier values.
 		if (0 >= itsRecord[0])
 		{
@@ -172,14 +172,14 @@ public class MainDisplayManager : MonoBehaviour
 		// Listing stops at the first empty slot.
 		itsRecordTextR = "\n";
 		itsRecordTextU = "\n";
-		x = 0;
-		while (x < 7)
+		theIndex = 0;
+		while (theIndex < 7)
 		{
-			if (0 < itsRecord[x])
+			if (0 < itsRecord[theIndex])
 			{
-				itsRecordTextL = itsRecordTextL + "  " + (x + 1).ToString("F0") + ":\n";
-				itsRecordTextR = itsRecordTextR + Mathf.FloorToInt(itsRecord[x] / 10).ToString("N0") + "\n";
-				if (x == itsLastRecordIndex)
+				itsRecordTextL = itsRecordTextL + "  " + (theIndex + 1).ToString("F0") + ":\n";
+				itsRecordTextR = itsRecordTextR + Mathf.FloorToInt(itsRecord[theIndex] / 10).ToString("N0") + "\n";
+				if (theIndex == itsLastRecordIndex)
 				{
 					// Marks the line of the record set by the last result.
 					itsRecordTextU += "<更新\n";
@@ -188,7 +188,7 @@ public class MainDisplayManager : MonoBehaviour
 				{
 					itsRecordTextU += "\n";
 				}
-				x++;
+				theIndex++;
 				continue;
 			}
 			break;

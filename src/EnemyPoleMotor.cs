@@ -3,9 +3,6 @@ using UnityEngine;
 [System.Serializable]
 public class EnemyPoleMotor : MonoBehaviour {
 
-	public EnemyPoleMotor() {
-	}
-
 	public virtual void Start() {
 		Transform theTransform;
 		theTransform = transform.Find("EnemyPoleVital");

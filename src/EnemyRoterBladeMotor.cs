@@ -8,9 +8,6 @@ public class EnemyRoterBladeMotor : MonoBehaviour {
 	private Vector3 itsSpeed;
 	private bool isHeadDestroyed;
 
-	public EnemyRoterBladeMotor() {
-	}
-
 	public virtual void Awake() {
 		itsTransform = transform;
 		itsSpeed = Vector3.zero;

@@ -3,9 +3,6 @@ using UnityEngine;
 [System.Serializable]
 public class EnemyUpoleMotor : MonoBehaviour {
 
-	public EnemyUpoleMotor() {
-	}
-
 	public virtual void Start() {
 		Transform theTransform;
 		theTransform = transform.Find("EnemyUpipeVital");

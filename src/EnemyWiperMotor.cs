@@ -12,9 +12,6 @@ public class EnemyWiperMotor : MonoBehaviour {
 
 	private float itsPhaseOffset;
 
-	public EnemyWiperMotor() {
-	}
-
 	public virtual void Awake() {
 		itsTransform = transform;
 	}

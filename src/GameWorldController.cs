@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using System.Runtime.CompilerServices;
 
 /// <summary>
 /// Phases run 1 to 7 in order, with 9 for a failed run. Each timing call advances only from the
@@ -191,9 +190,5 @@ public class GameWorldController : MonoBehaviour
 			itsBgmPlayerScript.StopBgm(0f);
 			itsPhase = 9;
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 }

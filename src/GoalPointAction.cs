@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using System.Runtime.CompilerServices;
 
 [Serializable]
 public class GoalPointAction : MonoBehaviour
@@ -51,9 +50,5 @@ public class GoalPointAction : MonoBehaviour
 		yield return new WaitForSeconds(5f);
 		itsEmissionlevel = itsEmissionOffF;
 		itsMaterial.SetColor("_Emission", new Color(itsEmissionlevel, 0f, 0f));
-	}
-
-	public virtual void Main()
-	{
 	}
 }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using System.Runtime.CompilerServices;
 
 [Serializable]
 public class HelpButtonAction : MonoBehaviour
@@ -143,9 +142,5 @@ public class HelpButtonAction : MonoBehaviour
 	public virtual void ChangeGuiMatrix(Matrix4x4 theGuiMatrix)
 	{
 		itsGuiMatrix = theGuiMatrix;
-	}
-
-	public virtual void Main()
-	{
 	}
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using System.Runtime.CompilerServices;
 
 [Serializable]
 public class MainDisplayManager : MonoBehaviour
@@ -198,9 +197,5 @@ public class MainDisplayManager : MonoBehaviour
 	public virtual void ChangeGuiMatrix(Matrix4x4 theGuiMatrix)
 	{
 		itsGuiMatrix = theGuiMatrix;
-	}
-
-	public virtual void Main()
-	{
 	}
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using System.Runtime.CompilerServices;
 
 [Serializable]
 public class MasterVolumeAction : MonoBehaviour
@@ -30,9 +29,5 @@ public class MasterVolumeAction : MonoBehaviour
 		AudioListener.volume = itsVolumeLevel;
 		PlayerPrefs.SetFloat("UserPrefs_AudoiVolumeMaster", itsVolumeLevel);
 		PlayerPrefs.Save();
-	}
-
-	public virtual void Main()
-	{
 	}
 }

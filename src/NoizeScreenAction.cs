@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using System.Runtime.CompilerServices;
 
 [Serializable]
 public class NoizeScreenAction : MonoBehaviour
@@ -23,9 +22,5 @@ public class NoizeScreenAction : MonoBehaviour
 			// is a whole number from 0 to 3.
 			itsNoizePlane.SetUV(new Rect(UnityEngine.Random.Range(0f, 0.2f), UnityEngine.Random.Range(0f, 0.2f), 0.8f, 0.8f), Mathf.FloorToInt(UnityEngine.Random.Range(0f, 3.99f)));
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using System.Runtime.CompilerServices;
 
 [Serializable]
 public class ParticleDamage : MonoBehaviour
@@ -11,9 +10,5 @@ public class ParticleDamage : MonoBehaviour
 	{
 		// Targets without a HitDamage receiver are ignored instead of raising an error.
 		theTarget.SendMessage("HitDamage", itsDamage, SendMessageOptions.DontRequireReceiver);
-	}
-
-	public virtual void Main()
-	{
 	}
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using System.Runtime.CompilerServices;
 
 [Serializable]
 public class PlayerCrashDetector : MonoBehaviour
@@ -12,9 +11,5 @@ public class PlayerCrashDetector : MonoBehaviour
 	public virtual void OnTriggerEnter()
 	{
 		StartCoroutine(((GamePlayerController)transform.root.GetComponent(typeof(GamePlayerController))).PlayerCrash());
-	}
-
-	public virtual void Main()
-	{
 	}
 }

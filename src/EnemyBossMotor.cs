@@ -21,19 +21,19 @@ public class EnemyBossMotor : MonoBehaviour
 		// taken before any part is destroyed.
 		itsChildCount = itsTransform.childCount;
 		theFeet = new GameObject[4];
-		theFeet[0] = ((Component)itsTransform.Find("EnemyBossFoot1")).gameObject;
-		theFeet[1] = ((Component)itsTransform.Find("EnemyBossFoot2")).gameObject;
-		theFeet[2] = ((Component)itsTransform.Find("EnemyBossFoot3")).gameObject;
-		theFeet[3] = ((Component)itsTransform.Find("EnemyBossFoot4")).gameObject;
+		theFeet[0] = itsTransform.Find("EnemyBossFoot1").gameObject;
+		theFeet[1] = itsTransform.Find("EnemyBossFoot2").gameObject;
+		theFeet[2] = itsTransform.Find("EnemyBossFoot3").gameObject;
+		theFeet[3] = itsTransform.Find("EnemyBossFoot4").gameObject;
 		// Wait until two children are gone before wounding the feet.
 		while (itsChildCount - 2 < itsTransform.childCount)
 		{
-			yield return (object)new WaitForSeconds(0.1f);
+			yield return new WaitForSeconds(0.1f);
 		}
-		yield return (object)new WaitForSeconds(0.1f);
+		yield return new WaitForSeconds(0.1f);
 		foreach (GameObject theFoot in theFeet)
 		{
-			if ((bool)(Object)theFoot)
+			if (theFoot)
 			{
 				((EnemyAction)theFoot.GetComponent(typeof(EnemyAction))).VitalWound();
 			}
@@ -41,16 +41,16 @@ public class EnemyBossMotor : MonoBehaviour
 		// Two more children must vanish before the body sinks.
 		while (itsChildCount - 4 < itsTransform.childCount)
 		{
-			yield return (object)null;
+			yield return null;
 		}
 		// A negative speed starts the sink in Update. Zero means the boss stays still.
 		itsSpeedY = -1f;
 		// Speed falls at 10 per second squared, so reaching -6.7 takes about 0.57 s.
 		while (-6.7f < itsSpeedY)
 		{
-			yield return (object)null;
+			yield return null;
 		}
-		((EnemyAction)((Component)this).GetComponent(typeof(EnemyAction))).VitalWound();
+		((EnemyAction)GetComponent(typeof(EnemyAction))).VitalWound();
 	}
 
 	public virtual void Update()

@@ -13,8 +13,8 @@ public class EnemyBoxerMotor : MonoBehaviour
 
 	public virtual IEnumerator Start()
 	{
-		itsHeadTransform = ((Component)this).transform.Find("EnemyBoxerHead");
-		itsBellowsTransform = ((Component)this).transform.Find("EnemyBoxerBellows");
+		itsHeadTransform = transform.Find("EnemyBoxerHead");
+		itsBellowsTransform = transform.Find("EnemyBoxerBellows");
 		itsVitalTransform = itsHeadTransform.Find("EnemyBoxerVital");
 		// Half the time, mirror the vital to the other side of the head in both position and tilt.
 		if (!(0.5f <= Random.value))
@@ -30,19 +30,19 @@ public class EnemyBoxerMotor : MonoBehaviour
 		itsHeadHome = itsHeadTransform.localPosition.z;
 		itsStartTime = Time.time;
 		// Wait until the head is destroyed, then wound the bellows and wait for it to go.
-		while ((bool)(Object)itsHeadTransform)
+		while (itsHeadTransform)
 		{
-			yield return (object)null;
+			yield return null;
 		}
-		if ((bool)(Object)itsBellowsTransform)
+		if (itsBellowsTransform)
 		{
 			((EnemyAction)itsBellowsTransform.GetComponent(typeof(EnemyAction))).VitalWound();
-			while ((bool)(Object)itsBellowsTransform)
+			while (itsBellowsTransform)
 			{
-				yield return (object)null;
+				yield return null;
 			}
 		}
-		((EnemyAction)((Component)this).GetComponent(typeof(EnemyAction))).VitalWound();
+		((EnemyAction)GetComponent(typeof(EnemyAction))).VitalWound();
 	}
 
 	public virtual void Update()
@@ -54,13 +54,13 @@ public class EnemyBoxerMotor : MonoBehaviour
 		// twice that time.
 		float theOffset = ((!(3f <= theCycle)) ? (itsHeadStroke * ((1f <= theCycle) ? ((theCycle - 1f) / 2f) : (1f - theCycle))) : itsHeadStroke);
 		float theHeadZ = itsHeadHome - theOffset;
-		if ((bool)(Object)itsHeadTransform)
+		if (itsHeadTransform)
 		{
 			Vector3 theHeadPosition = itsHeadTransform.localPosition;
 			theHeadPosition.z = theHeadZ;
 			itsHeadTransform.localPosition = theHeadPosition;
 		}
-		if ((bool)(Object)itsBellowsTransform)
+		if (itsBellowsTransform)
 		{
 			Vector3 theBellowsPosition = itsBellowsTransform.localPosition;
 			// Keeps the bellows centred halfway between local z 0.5 and the head.

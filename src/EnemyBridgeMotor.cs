@@ -8,14 +8,14 @@ public class EnemyBridgeMotor : MonoBehaviour
 
 	public virtual void Start()
 	{
-		itsVitalTransform = ((Component)((Component)this).transform.Find("EnemyBridgeVital")).transform;
+		itsVitalTransform = transform.Find("EnemyBridgeVital");
 		// Speed is 0.875 units per second, so one crossing of the 8-unit span takes about 9.1 s.
 		itsVitalSpeed = 7f / 8f;
 	}
 
 	public virtual void Update()
 	{
-		if ((bool)(Object)itsVitalTransform)
+		if (itsVitalTransform)
 		{
 			// The direction flips only once the vital has passed -4 or 4. It can overshoot by one
 			// frame's step.

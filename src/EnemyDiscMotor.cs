@@ -22,27 +22,27 @@ public class EnemyDiscMotor : MonoBehaviour
 		// Start the body turned 90 degrees about z before it begins spinning.
 		itsBodyTransform.localEulerAngles = Vector3.forward * 90f;
 		// Wait until the body is destroyed, then wound both feet.
-		while ((bool)(Object)itsBodyTransform)
+		while (itsBodyTransform)
 		{
-			yield return (object)null;
+			yield return null;
 		}
 		((EnemyAction)itsFeetTransform[0].GetComponent(typeof(EnemyAction))).VitalWound();
 		((EnemyAction)itsFeetTransform[1].GetComponent(typeof(EnemyAction))).VitalWound();
 		// Wait for both feet to be gone before this enemy removes itself.
-		while ((bool)(Object)itsFeetTransform[0])
+		while (itsFeetTransform[0])
 		{
-			yield return (object)null;
+			yield return null;
 		}
-		while ((bool)(Object)itsFeetTransform[1])
+		while (itsFeetTransform[1])
 		{
-			yield return (object)null;
+			yield return null;
 		}
-		Object.Destroy((Object)((Component)this).gameObject);
+		Object.Destroy(gameObject);
 	}
 
 	public virtual void Update()
 	{
-		if ((bool)(Object)itsBodyTransform)
+		if (itsBodyTransform)
 		{
 			// The two negatives cancel, so the body turns 157.5 degrees per second about +z.
 			itsBodyTransform.Rotate(-Vector3.forward * -157.5f * Time.deltaTime);

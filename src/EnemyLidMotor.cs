@@ -22,37 +22,37 @@ public class EnemyLidMotor : MonoBehaviour
 		itsHolderTransform[2] = itsTransform.Find("EnemyLidHolder3");
 		itsHolderTransform[3] = itsTransform.Find("EnemyLidHolder4");
 		// Wait until the body is destroyed, then wound all four holders.
-		while ((bool)(Object)itsBodyTransform)
+		while (itsBodyTransform)
 		{
-			yield return (object)null;
+			yield return null;
 		}
 		((EnemyAction)itsHolderTransform[0].GetComponent(typeof(EnemyAction))).VitalWound();
 		((EnemyAction)itsHolderTransform[1].GetComponent(typeof(EnemyAction))).VitalWound();
 		((EnemyAction)itsHolderTransform[2].GetComponent(typeof(EnemyAction))).VitalWound();
 		((EnemyAction)itsHolderTransform[3].GetComponent(typeof(EnemyAction))).VitalWound();
 		// Each holder is waited on in turn. The enemy is destroyed only once all four are gone.
-		while ((bool)(Object)itsHolderTransform[0])
+		while (itsHolderTransform[0])
 		{
-			yield return (object)null;
+			yield return null;
 		}
-		while ((bool)(Object)itsHolderTransform[1])
+		while (itsHolderTransform[1])
 		{
-			yield return (object)null;
+			yield return null;
 		}
-		while ((bool)(Object)itsHolderTransform[2])
+		while (itsHolderTransform[2])
 		{
-			yield return (object)null;
+			yield return null;
 		}
-		while ((bool)(Object)itsHolderTransform[3])
+		while (itsHolderTransform[3])
 		{
-			yield return (object)null;
+			yield return null;
 		}
-		Object.Destroy((Object)((Component)this).gameObject);
+		Object.Destroy(gameObject);
 	}
 
 	public virtual void Update()
 	{
-		if ((bool)(Object)itsBodyTransform)
+		if (itsBodyTransform)
 		{
 			// A slow turn of 19.6875 degrees per second about the downward axis, about 18.3 s per
 			// revolution.

@@ -103,7 +103,7 @@ public class GameWorldController : MonoBehaviour
 		{
 			yield return null;
 		}
-		UnityEngine.Object.Destroy(base.gameObject);
+		Destroy(gameObject);
 	}
 
 	public virtual void Update()
@@ -132,7 +132,7 @@ public class GameWorldController : MonoBehaviour
 		{
 			if (itsPhase == 1)
 			{
-				itsBgmPlayerInstance = UnityEngine.Object.Instantiate(itsBgmPlayer);
+				itsBgmPlayerInstance = Instantiate(itsBgmPlayer);
 				itsBgmPlayerScript = (BgmPlayer)itsBgmPlayerInstance.GetComponent(typeof(BgmPlayer));
 				itsGamePlayerController.ReadyGame();
 				itsGameShaftController.ReadyGame();

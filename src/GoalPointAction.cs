@@ -22,8 +22,8 @@ public class GoalPointAction : MonoBehaviour
 	public virtual void Awake()
 	{
 		itsMaterial = GetComponent<Renderer>().material;
-		itsEmissionOnF = (float)itsEmissionOn / 255f;
-		itsEmissionOffF = (float)itsEmissionOff / 255f;
+		itsEmissionOnF = itsEmissionOn / 255f;
+		itsEmissionOffF = itsEmissionOff / 255f;
 		// Rate per second that takes the level from off to on in 0.2 s. For example, on 255 and
 		// off 51 give 1.0 and 0.2, so the shift is 4 per second.
 		itsEmissionShift = (itsEmissionOnF - itsEmissionOffF) * 5f;

@@ -118,7 +118,7 @@ public class MainDisplayManager : MonoBehaviour
 		else
 		{
 			// For example, depth 120.5, point 3 and level 1 give floor(72.3) = 72, stored as 721.
-			itsLastScore = Mathf.FloorToInt(theDepth * (float)thePoint * itsScoreRate[theLevel]) * 10 + theLevel;
+			itsLastScore = Mathf.FloorToInt(theDepth * thePoint * itsScoreRate[theLevel]) * 10 + theLevel;
 		}
 		itsLastRecordIndex = 7;
 		// A score whose shown part is 0 is never ranked.

@@ -14,7 +14,7 @@ public class ScreenManagerCamera : MonoBehaviour
 
     public virtual void Awake()
     {
-        itsCamera = (Camera)GetComponent<Camera>();
+        itsCamera = GetComponent<Camera>();
         itsCameraRect = itsCamera.rect;
         itsBaseRect = itsCameraRect;
     }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -48,24 +47,23 @@ public class ScreenManager : MonoBehaviour
 
     public virtual void Awake()
     {
-        ScreenManager screenManager = this;
-        screenManager.itsCamera = (Camera)screenManager.GetComponent<Camera>();
-        itsStandardSize = new Vector2((float)itsStandardWidth, (float)itsStandardHeight);
+        itsCamera = GetComponent<Camera>();
+        itsStandardSize = new Vector2(itsStandardWidth, itsStandardHeight);
         // The 90 factor cancels in the ratio itsCurrentAspect / itsStandardAspect, so only that
         // ratio matters. A zero itsStandardHeight gives an infinite or NaN aspect.
-        screenManager.itsStandardAspect = (90f * (float)itsStandardWidth) / (float)itsStandardHeight;
+        itsStandardAspect = (90f * itsStandardWidth) / itsStandardHeight;
         // Starting from the standard size makes the first poll in Start see a change whenever the
         // real screen differs, so cameras and GUIs get set up then.
-        screenManager.itsCurrentWidth = itsStandardWidth;
-        screenManager.itsCurrentHeight = itsStandardHeight;
-        screenManager.SetupAspect();
+        itsCurrentWidth = itsStandardWidth;
+        itsCurrentHeight = itsStandardHeight;
+        SetupAspect();
     }
 
     public virtual IEnumerator Start()
     {
-        ScreenManagerCamera[] cameras = default(ScreenManagerCamera[]);
-        ScreenManagerCamera screenManagerCamera = default(ScreenManagerCamera);
-        ScreenManagerGui[] guis = default(ScreenManagerGui[]);
+        ScreenManagerCamera[] cameras;
+        ScreenManagerCamera screenManagerCamera;
+        ScreenManagerGui[] guis;
         while (true)
         {
             // The screen size is polled every 0.1 s because nothing here reports a resize. Any
@@ -81,12 +79,7 @@ public class ScreenManager : MonoBehaviour
                     IEnumerator enumerator = ((IEnumerable)cameras).GetEnumerator();
                     while (enumerator.MoveNext())
                     {
-                        object current = enumerator.Current;
-                        if (!(current is ScreenManagerCamera))
-                        {
-                            current = RuntimeServices.Coerce(current, typeof(ScreenManagerCamera));
-                        }
-                        screenManagerCamera = (ScreenManagerCamera)current;
+                        screenManagerCamera = (ScreenManagerCamera)enumerator.Current;
                         // Cameras created after this pass pick the scale up in their own Start;
                         // this call only updates those that already exist.
                         screenManagerCamera.ChangeAspect(itsAspectScale);
@@ -96,44 +89,42 @@ public class ScreenManager : MonoBehaviour
                 if (guis != null)
                 {
                     int index = 0;
-                    ScreenManagerGui[] guiList = guis;
-                    int count = ((Array)guiList).Length;
-                    while (index < count)
+                    while (index < guis.Length)
                     {
                         // Each GUI gets the base transform: origin at the top-left of the design
                         // area, unit size and no rotation.
-                        guiList[index].ChangeMatrix(GetGuiMatrix(Vector2.zero, 1, 0));
+                        guis[index].ChangeMatrix(GetGuiMatrix(Vector2.zero, 1, 0));
                         index++;
                     }
                 }
             }
-            yield return (object)new WaitForSeconds(0.1f);
+            yield return new WaitForSeconds(0.1f);
         }
     }
 
     private void SetupAspect()
     {
-        float viewFraction = default(float);
-        itsCurrentAspect = (90f * (float)itsCurrentWidth) / (float)itsCurrentHeight;
+        float viewFraction;
+        itsCurrentAspect = (90f * itsCurrentWidth) / itsCurrentHeight;
         // For a 1024x768 design on a 1920x1080 screen the scale is 1.778 / 1.333 = 1.333. A value
         // above 1 means the screen is wider than the design, below 1 taller.
         itsAspectScale = itsCurrentAspect / itsStandardAspect;
-        itsCurrentSize = new Vector2((float)itsCurrentWidth, (float)itsCurrentHeight);
+        itsCurrentSize = new Vector2(itsCurrentWidth, itsCurrentHeight);
         // This is an exact float comparison. Only a matching aspect turns off this object's own
         // camera and skips letterboxing; a tiny rounding difference takes the letterbox branch.
         if (itsAspectScale == 1f)
         {
-            if ((bool)itsCamera)
+            if (itsCamera)
             {
                 itsCamera.enabled = false;
             }
-            itsGuiScale = (1f * (float)itsCurrentWidth) / (float)itsStandardWidth;
+            itsGuiScale = (1f * itsCurrentWidth) / itsStandardWidth;
             itsGuiOffset = Vector2.zero;
             itsGuiView = Vector2.one;
         }
         else
         {
-            if ((bool)itsCamera)
+            if (itsCamera)
             {
                 itsCamera.enabled = true;
             }
@@ -142,16 +133,16 @@ public class ScreenManager : MonoBehaviour
                 // Wider screen: fit to height and pillarbox. With the numbers above the scale is
                 // 1080/768 = 1.406, viewFraction is 1024*1.406/1920 = 0.75, and the offset is
                 // 0.125 on each side.
-                itsGuiScale = (1f * (float)itsCurrentHeight) / (float)itsStandardHeight;
-                viewFraction = ((float)itsStandardWidth * itsGuiScale) / (float)itsCurrentWidth;
+                itsGuiScale = (1f * itsCurrentHeight) / itsStandardHeight;
+                viewFraction = (itsStandardWidth * itsGuiScale) / itsCurrentWidth;
                 itsGuiOffset = new Vector2((1f - viewFraction) / 2f, 0f);
                 itsGuiView = new Vector2(viewFraction, 1f);
             }
             else
             {
                 // Taller screen: fit to width and letterbox top and bottom.
-                itsGuiScale = (1f * (float)itsCurrentWidth) / (float)itsStandardWidth;
-                viewFraction = ((float)itsStandardHeight * itsGuiScale) / (float)itsCurrentHeight;
+                itsGuiScale = (1f * itsCurrentWidth) / itsStandardWidth;
+                viewFraction = (itsStandardHeight * itsGuiScale) / itsCurrentHeight;
                 itsGuiOffset = new Vector2(0f, (1f - viewFraction) / 2f);
                 itsGuiView = new Vector2(1f, viewFraction);
             }
@@ -165,9 +156,9 @@ public class ScreenManager : MonoBehaviour
 
     public static Matrix4x4 GetGuiMatrix(Vector2 thePosition, float theSize, float theAngle)
     {
-        Vector3 position = default(Vector3);
-        Quaternion rotation = default(Quaternion);
-        Vector3 scale = default(Vector3);
+        Vector3 position;
+        Quaternion rotation;
+        Vector3 scale;
         // itsGuiScale stays 0 until some SetupAspect has run. Until then the fallback stretches
         // the design size to the screen per axis, with no offset.
         if (!(0f >= itsGuiScale))
@@ -182,7 +173,7 @@ public class ScreenManager : MonoBehaviour
         {
             position = Vector3.zero;
             rotation = Quaternion.Euler(0f, 0f, theAngle);
-            scale = new Vector3((1f * (float)Screen.width) / itsStandardSize.x, (1f * (float)Screen.height) / itsStandardSize.y, 1f) * theSize;
+            scale = new Vector3((1f * Screen.width) / itsStandardSize.x, (1f * Screen.height) / itsStandardSize.y, 1f) * theSize;
         }
         return Matrix4x4.TRS(position, rotation, scale);
     }

@@ -17,28 +17,26 @@ public class UnitPlaneUtil : MonoBehaviour
 
     public virtual void Awake()
     {
-        UnitPlaneUtil unitPlaneUtil = this;
         // Reading MeshFilter.mesh gives this object its own mesh instance, so UV edits do not
         // reach other objects that share the mesh.
-        unitPlaneUtil.itsMesh = ((MeshFilter)unitPlaneUtil.GetComponent(typeof(MeshFilter))).mesh;
-        unitPlaneUtil.SetupUV();
+        itsMesh = ((MeshFilter)GetComponent(typeof(MeshFilter))).mesh;
+        SetupUV();
     }
 
     public virtual void SetUV(Rect theRect, int theDirection)
     {
-        UnitPlaneUtil unitPlaneUtil = this;
-        unitPlaneUtil.itsUvRect = theRect;
-        unitPlaneUtil.itsUvDirection = theDirection;
-        unitPlaneUtil.SetupUV();
+        itsUvRect = theRect;
+        itsUvDirection = theDirection;
+        SetupUV();
     }
 
     private void SetupUV()
     {
-        float uMin = default(float);
-        float uMax = default(float);
-        float vTop = default(float);
-        float vBottom = default(float);
-        Vector2[] uvs = null;
+        float uMin;
+        float uMax;
+        float vTop;
+        float vBottom;
+        Vector2[] uvs;
         // The rect is clamped to 0..1. Its y runs top-down, so it is flipped into UV v, where 0 is
         // the bottom; yMin becomes the top v.
         uMin = Mathf.Clamp(itsUvRect.xMin, 0f, 1f);
